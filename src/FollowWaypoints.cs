@@ -34,8 +34,9 @@ public class FollowWaypoints : MonoBehaviour
 		void MoveToPoint (float speed, Vector3 target)
 		{
 				Vector3 current = transform.position;
+				// Movement is kept in the x-y plane; z stays as it is, at the waypoints too.
+				target.z = current.z;
 				Vector3 step = target - current;
-				// Movement is kept in the x-y plane; z stays as it is.
 				step.z = 0.0F;
 				float dist;
 

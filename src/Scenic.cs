@@ -11,11 +11,11 @@ public class Scenic : MonoBehaviour {
 
 	private void Start() {
 		materialColour = renderer.material.GetColor("_Color");
-		NewFrame();
-		// Start shows a frame, then picks a random frame and phase so objects sharing these
-		// textures do not change in step.
+		// Start picks a random frame and phase so objects sharing these textures do not change in
+		// step, then shows the frame after it.
 		currentFrame = Random.Range(0, textures.Length);
 		frameCount = Random.Range(0, 1.0f/fPS);
+		NewFrame();
 	}
 	
 	private void Update() {
