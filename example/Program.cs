@@ -32,8 +32,9 @@ public static class Levels {
 		player.AddComponent<Collider>().size = new Vector3(1, 2, 1);
 		Player playerScript = player.AddComponent<Player>();
 		playerScript.actionImages = new List<Texture2D> { Blank("story"), Blank("calm"), Blank("getout") };
-		GameObject action = Thing("Action", -27.3f, Ground + 3, 30.73f);
+		GameObject action = Thing("Action", 0, 0, 0);
 		action.transform.parent = player.transform;
+		action.transform.localPosition = new Vector3(0, 3, 0);
 		action.AddComponent<MeshRenderer>().material.mainTexture = playerScript.actionImages[0];
 
 		SoundManager sound = Thing("SoundManager", 0, 0, 0).AddComponent<SoundManager>();
