@@ -48,8 +48,11 @@ public class FollowWaypoints : MonoBehaviour
 						transform.position = target; // our target is closer than we want to 
 						// go so go to our target
 						NextPoint ();
-						// go to the next way point with the left over distance
-						MoveToPoint (speed - dist, wayPointPos [currentPoint]);
+						// go to the next way point with the left over distance, unless no distance was
+						// covered and it stands where this one does, as that would repeat forever
+						if (dist > 0 || wayPointPos [currentPoint].x != target.x || wayPointPos [currentPoint].y != target.y) {
+								MoveToPoint (speed - dist, wayPointPos [currentPoint]);
+						}
 				} else {
 						step.Normalize ();
 						transform.position += step * speed;

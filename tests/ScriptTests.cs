@@ -113,6 +113,12 @@ public class ScriptTests : SceneTest {
 		Assert.Equal(new Vector3(10, 5, 5), boat.transform.position);
 		Scene.Frame(1);
 		Assert.Equal(new Vector3(10, 5, 5), boat.transform.position);
+
+		FollowWaypoints buoy = new GameObject("Buoy").AddComponent<FollowWaypoints>();
+		buoy.WayPoints = new[] { boat.WayPoints[1] };
+		Scene.Frame(1);
+		Scene.Frame(1);
+		Assert.Equal(new Vector3(10, 10, 0), buoy.transform.position);
 	}
 
 	[Fact]
