@@ -157,7 +157,8 @@ public class SoundManager : MonoBehaviour {
 			return true;
 		}
 		if (!audioSources[audioSourceIndex].isPlaying) {
-			PlaySoundEffect(_audioClip, _volume);
+			audioSources[audioSourceIndex].volume = _volume;
+			audioSources[audioSourceIndex].Play();
 			return true;
 		}
 		// Each call raises the volume by fadeInSpeed per second, stopping at the target volume.
@@ -177,7 +178,7 @@ public class SoundManager : MonoBehaviour {
 			return true;
 		}
 		if (!audioSources[_audioSourceLayer].isPlaying) {
-			PlaySoundEffect(_audioClip, _volume);
+			PlaySoundEffect(_audioClip, _audioSourceLayer, _volume);
 			return true;
 		}
 		audioVarsToManipulate[_audioSourceLayer].volume += _fadeInSpeed * Time.deltaTime;

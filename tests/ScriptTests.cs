@@ -86,6 +86,17 @@ public class ScriptTests : SceneTest {
 		Assert.True(sound.StopSoundEffect(sea));
 		Assert.False(sound.IsSoundPlaying(sea));
 		Assert.False(sound.StopSoundEffect(sea));
+
+		sound.LoopSoundEffectFadeIn(1, gull, 0.6f);
+		sound.StopSoundEffect(gull);
+		sound.LoopSoundEffectFadeIn(1, gull, 0.6f);
+		Assert.True(sources[1].isPlaying);
+		Assert.False(sources[0].isPlaying);
+		Assert.Equal(0.6f, sound.LayerVolume(1));
+		sound.StopSoundEffect(gull);
+		sound.LoopSoundEffectFadeIn(gull, 0.6f);
+		Assert.True(sources[1].isPlaying);
+		Assert.False(sources[0].isPlaying);
 	}
 
 	[Fact]
