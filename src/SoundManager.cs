@@ -28,8 +28,7 @@ public class SoundManager : MonoBehaviour {
 	protected virtual void Start() {
 		audioSources = new AudioSource[nrAudioSources];
 		for (int i = 0; i < nrAudioSources; i++) {
-			AudioSource audioSource = (AudioSource)gameObject.AddComponent<AudioSource>();
-			audioSources[i] = audioSource;
+			audioSources[i] = gameObject.AddComponent<AudioSource>();
 		}
 	}
 	
@@ -142,17 +141,17 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	public bool LoopSoundEffectFadeIn(AudioClip _audioClip, float _volume = 1.0f, float _fadeInSpeed = 0.5f) {
-		bool notFound = false;
+		bool found = false;
 		int audioSourceIndex = 0;
 		// The last source holding the clip wins when several match.
 		for (int i = 0; i < audioSources.Length; i++) {
 			if (audioSources[i].clip == _audioClip) {
-				notFound = true;
+				found = true;
 				audioSourceIndex = i;
 			}
 		}
 		// An unused clip is started at volume 0, so later calls can fade it in.
-		if (!notFound) {
+		if (!found) {
 			PlaySoundEffect(_audioClip, 0f);
 			return true;
 		}
