@@ -36,7 +36,7 @@ public class Player : MonoBehaviour {
 	private float gameTimer = 240;
 	private float gameCount =0;
 
-	private bool reachedS = false;
+	private bool reachedSecondStage = false;
 
 	public int action; // 0 1 2
 
@@ -46,10 +46,10 @@ public class Player : MonoBehaviour {
 	public int uses = 0;
 
 	public void SecondStage () {
-		if (reachedS) {
+		if (reachedSecondStage) {
 			return;
 		}
-		reachedS = true;
+		reachedSecondStage = true;
 		defaultAction = 1;
 		runSpeed *= 1.5f;
 	}
