@@ -32,12 +32,12 @@ public class Beast : MonoBehaviour {
 	void Start () {
 		// Half of the beasts are mirrored on x; reversed remembers this so speech bubbles can be
 		// flipped back to read correctly.
-		Vector3 n = transform.localScale;
+		Vector3 scale = transform.localScale;
 		if(Random.Range(0,2)==0){
-			n.x *=-1;
+			scale.x *=-1;
 			reversed = true;
 		}
-		transform.localScale = n;
+		transform.localScale = scale;
 		player = GameObject.Find("Player").transform;
 		texty = GameObject.Find("TextManager").GetComponent<TextManager>();
 		startPosition = transform.position;
@@ -100,32 +100,32 @@ public class Beast : MonoBehaviour {
 		speechCount = 0;
 
 		//New text bubble
-		Transform n = (Transform)Instantiate(texty.speechBubble,Vector3.zero,Quaternion.identity);
-		n.parent = transform;
-		n.localScale = texty.speechBubble.localScale;
-		n.localPosition = texty.speechBubbleOffset;
+		Transform bubble = (Transform)Instantiate(texty.speechBubble,Vector3.zero,Quaternion.identity);
+		bubble.parent = transform;
+		bubble.localScale = texty.speechBubble.localScale;
+		bubble.localPosition = texty.speechBubbleOffset;
 		// Each new bubble sits 0.1 higher than the last so overlapping bubbles stack; TextManager
 		// resets the range above 4000.
-		n.localPosition += new Vector3(0,texty.currentRange,0);
+		bubble.localPosition += new Vector3(0,texty.currentRange,0);
 		texty.currentRange += 0.1f;
-		n.name = "bubble";
+		bubble.name = "bubble";
 		//Dialog:
 		if (!inMosh) {
 			// The line is removed once used, so no line repeats until the list is refilled after
 			// it empties.
 			int r = Random.Range (0, 100000) % texty.curDialogs.Count;
-			n.Find ("1").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineA;
-			n.Find ("2").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineB;
-			n.Find ("3").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineC;
+			bubble.Find ("1").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineA;
+			bubble.Find ("2").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineB;
+			bubble.Find ("3").GetComponent<TextMesh> ().text = texty.curDialogs [r].lineC;
 			texty.curDialogs.RemoveAt (r);
 			if (texty.curDialogs.Count == 0) {
 				texty.CopyDialog ();
 			}
 		} else {
 			int r = Random.Range(0,100000)%texty.curMoshDialogs.Count;
-			n.Find ("1").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineA;
-			n.Find ("2").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineB;
-			n.Find ("3").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineC;
+			bubble.Find ("1").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineA;
+			bubble.Find ("2").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineB;
+			bubble.Find ("3").GetComponent<TextMesh> ().text = texty.curMoshDialogs [r].lineC;
 			texty.curMoshDialogs.RemoveAt (r);
 			if (texty.curMoshDialogs.Count == 0) {
 				texty.CopyMoshDialog ();
@@ -133,9 +133,9 @@ public class Beast : MonoBehaviour {
 		}
 		//Flip Around
 		if (reversed) {
-			Vector3 newScale = n.transform.localScale;
+			Vector3 newScale = bubble.localScale;
 			newScale.x *= -1;
-			n.transform.localScale = newScale;
+			bubble.localScale = newScale;
 		}
 	}
 
