@@ -32,13 +32,11 @@ public class Rotator : MonoBehaviour
 		} else {
 			if (movingForward) {
 				transform.Rotate (RotationSpeed.x * Time.deltaTime, RotationSpeed.y * Time.deltaTime, RotationSpeed.z * Time.deltaTime);
-				Quaternion q = transform.rotation;
 				// This reads the z part of the quaternion, not an angle in degrees; it is near the
 				// angle in radians only for small rotations, so the limit is approximate.
-				float r = q.z * Mathf.Rad2Deg;
 				// The swing turns back at half of maxRotation each side; the default of 33 gives
 				// about 16.5 each way.
-				if (r > maxRotation / 2) {
+				if (transform.rotation.z * Mathf.Rad2Deg > maxRotation / 2) {
 					movingForward = false;
 				}
 			} else {
