@@ -25,12 +25,12 @@ public class Scenic : MonoBehaviour {
 	private void UpdateAnimation() {
 		// Frame length in seconds; at the default fPS of 1.5 each texture stays about 0.67
 		// seconds.
-		float l = 1.0f / fPS;
+		frameLength = 1.0f / fPS;
 		frameCount += Time.deltaTime;
-		if(frameCount > l) {
+		if(frameCount > frameLength) {
 			// Subtracting keeps the leftover time so the frame rate does not drift with uneven
 			// frame times.
-			frameCount -= l;
+			frameCount -= frameLength;
 			NewFrame();
 		}
 	}
