@@ -53,7 +53,7 @@ public class TextManager : MonoBehaviour {
 
 	void Update () {
 		// Resets the bubble height offset once it passes 4000 so bubbles do not keep rising.
-		if (currentRange > 40 * 100) {
+		if (currentRange > 4000) {
 			currentRange = 0;
 		}
 	}
